@@ -137,9 +137,9 @@ namespace ProjectNameSpace
                 {
                     _logDir = "";
                 }
-                // A missing, empty or unset directory falls back to the program folder and forces
-                // logToPrgDir on.
-                if (!Directory.Exists(_logDir))
+                // With logToPrgDir, and for a missing, empty or unset directory, the program folder
+                // is used; the latter also forces logToPrgDir on.
+                if (logToPrgDir || !Directory.Exists(_logDir))
                 {
                     logToPrgDir = true;
                     _logDir = Application.StartupPath;
@@ -469,7 +469,9 @@ namespace ProjectNameSpace
                 settingsForm.FormClosed += new FormClosedEventHandler(this.settingsForm_FormClosed);
                 try
                 {
-                    settingsForm.ShowDialog();
+                    // A wrong or cancelled password has already closed (disposed) the form.
+                    if (settingsForm.IsDisposed) settingsForm = null;
+                    else settingsForm.ShowDialog();
                 }
                 catch { settingsForm = null; }
             }
@@ -525,11 +527,11 @@ namespace ProjectNameSpace
 
         private void ShowSNTP_RemoteServer_StatusNotifyIcon(SNTP.QueryServerCompletedEventArgs e)
         {
-            // The tray icon reflects only whether the local clock was updated. Any other outcome
-            // shows the no-communication icon.
+            // Clock updated: App_Sinhr. The server answered but the clock was not updated:
+            // App_NoSinhr. No answer or an error of the query: App_NoComm.
             if (!e.LocalDateTimeUpdated)
             {
-                notifyIcon_TrayIcon.Icon = this.iconNoComm;
+                notifyIcon_TrayIcon.Icon = e.Succeeded ? this.iconNoSinhr : this.iconNoComm;
                 return;
             }
 
