@@ -344,6 +344,9 @@ namespace ProjectNameSpace
                 if (rk.GetValue(this.Text) != null)
                 {
                     this.WindowState = FormWindowState.Minimized;
+                    // Mono raises no ClientSizeChanged on minimizing and shows the window after
+                    // Load, so it is also hidden once shown.
+                    this.BeginInvoke(new MethodInvoker(this.Hide));
                 }
             }
             catch
@@ -379,6 +382,8 @@ namespace ProjectNameSpace
                 {
                     e.Cancel = true;
                     base.WindowState = FormWindowState.Minimized;
+                    // Mono raises no ClientSizeChanged on minimizing.
+                    this.Hide();
                 }
             }
         }
