@@ -49,6 +49,8 @@ namespace ProjectNameSpace
             if (disposing && this.components != null)
             {
                 this.components.Dispose();
+                // Mono's NotifyIcon does not join the container, and undisposed it fails at exit.
+                this.notifyIcon_TrayIcon.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -550,8 +552,9 @@ namespace ProjectNameSpace
         {
             RichTextBox richTextBox = this.richTextBox_Log;
             // Status messages can arrive from the SNTP client's thread. Invoke runs this method on
-            // the UI thread and waits for it to finish.
-            if (richTextBox.InvokeRequired)
+            // the UI thread and waits for it to finish. The form is asked, as under Mono the log
+            // box may have no handle yet while the form loads.
+            if (this.InvokeRequired)
             {
                 UpdateStatusWithMessage method = new UpdateStatusWithMessage(this.AddToLog);
                 base.Invoke(method, new object[] { message });

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -25,8 +26,23 @@ namespace SntpClient.Tests
 
         private static List<MainForm> started = new List<MainForm>();
 
+        // One UI thread for all tests: Mono's WindowsFormsSynchronizationContext posts to the
+        // thread that made the first one.
+        private static BlockingCollection<Action> bodies = new BlockingCollection<Action>();
+
+        static Ui()
+        {
+            Thread thread = new Thread(() =>
+            {
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                foreach (Action body in bodies.GetConsumingEnumerable()) body();
+            }) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+        }
+
         /// <summary>
-        /// Runs the body on a UI thread; afterwards exits the started forms and puts back the
+        /// Runs the body on the UI thread; afterwards exits the started forms and puts back the
         /// password and the Run key value.
         /// </summary>
         public static void Run(Action body)
@@ -34,17 +50,22 @@ namespace SntpClient.Tests
             object password = Registry.LocalMachine.CreateSubKey(PasswordKey).GetValue("password");
             object run = Registry.LocalMachine.CreateSubKey(RunKey).GetValue("SNTP Client");
             Exception error = null;
-            Thread thread = new Thread(() =>
+            using (ManualResetEvent done = new ManualResetEvent(false))
             {
-                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-                try { body(); }
-                catch (Exception ex) { error = ex; }
-                foreach (MainForm form in started) if (!form.IsDisposed) form.closeMainForm = true;
-                started.Clear();
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
+                bodies.Add(() =>
+                {
+                    try { body(); }
+                    catch (Exception ex) { error = ex; }
+                    foreach (MainForm form in started)
+                    {
+                        if (!form.IsDisposed) form.closeMainForm = true;
+                        form.Dispose();
+                    }
+                    started.Clear();
+                    done.Set();
+                });
+                done.WaitOne();
+            }
             Put(PasswordKey, "password", password);
             Put(RunKey, "SNTP Client", run);
             if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
