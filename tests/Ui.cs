@@ -124,8 +124,12 @@ namespace SntpClient.Tests
                     if (f is MainForm || !f.Visible || seen.Contains(f)) continue;
                     seen.Add(f);
                     titles.Add(f.Text);
-                    try { answer(f); }
-                    catch (Exception ex) { error = error ?? ex; f.Close(); }
+                    // Posted, so that the dialogs the answer opens find the timer free.
+                    f.BeginInvoke(new MethodInvoker(() =>
+                    {
+                        try { answer(f); }
+                        catch (Exception ex) { error = error ?? ex; f.Close(); }
+                    }));
                     return;
                 }
             };
