@@ -11,14 +11,15 @@ using Xunit;
 namespace SntpClient.Tests
 {
     /// <summary>
-    /// An SNTP server on 127.0.0.2 whose clock runs two hours ahead of the machine's.
+    /// An SNTP server on 127.0.0.2 whose clock runs two hours ahead of the machine's. Its replies
+    /// start with the given byte (mode 4, server, by default); with 0 it does not answer.
     /// </summary>
     sealed class AheadServer : IDisposable
     {
         public const string Host = "127.0.0.2";
         private UdpClient udp = new UdpClient(new IPEndPoint(IPAddress.Parse(Host), 123));
 
-        public AheadServer()
+        public AheadServer(byte first = 0x1C)
         {
             new Thread(() =>
             {
@@ -29,14 +30,14 @@ namespace SntpClient.Tests
                         IPEndPoint client = null;
                         udp.Receive(ref client);
                         byte[] reply = new byte[48];
-                        reply[0] = 0x1C; // version 3, mode 4 (server)
+                        reply[0] = first;
                         long ticks = (DateTime.UtcNow.AddHours(2) - new DateTime(1900, 1, 1)).Ticks;
                         ulong stamp = ((ulong)(ticks / TimeSpan.TicksPerSecond) << 32) | (ulong)((ticks % TimeSpan.TicksPerSecond << 32) / TimeSpan.TicksPerSecond);
                         for (int i = 0; i < 8; i++)
                         {
                             reply[32 + i] = reply[40 + i] = (byte)(stamp >> (56 - 8 * i));
                         }
-                        udp.Send(reply, reply.Length, client);
+                        if (first != 0) udp.Send(reply, reply.Length, client);
                     }
                 }
                 catch (ObjectDisposedException) { }
@@ -81,6 +82,25 @@ namespace SntpClient.Tests
                     Assert.Contains("Не удалось найти SNTP сервер", Ui.Log(form));
                     Assert.Same(Ui.Field<Icon>(form, "iconNoComm"), TrayIcon(form));
                 });
+            }
+        }
+
+        [Fact]
+        public void SynchronizeNow_LogsAnError_ForABadOrMissingReply()
+        {
+            // A reply in client mode (3), then no reply at all.
+            foreach (Tuple<byte, string> server in new[] { Tuple.Create((byte)0x1B, "Неверный ответ SNTP сервера"), Tuple.Create((byte)0, "SNTP сервер не ответил за 3000 мс") })
+            {
+                using (new AheadServer(server.Item1))
+                {
+                    Ui.Run(() =>
+                    {
+                        MainForm form = Ui.Start("1\nFalse\n" + AheadServer.Host + "\nFalse\nTrue\n\n");
+                        Ui.Click(form, "button_SynhronizeNow");
+                        Assert.True(Ui.WaitFor(() => Ui.Log(form).Contains(AheadServer.Host + ":\n" + server.Item2)));
+                        Assert.DoesNotContain("прошла успешно", Ui.Log(form));
+                    });
+                }
             }
         }
 
