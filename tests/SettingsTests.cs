@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using ProjectNameSpace;
 using Xunit;
 
@@ -28,11 +27,6 @@ namespace SntpClient.Tests
             });
         }
 
-        private static object Registered(string key, string name)
-        {
-            return Registry.LocalMachine.CreateSubKey(key).GetValue(name);
-        }
-
         [Fact]
         public void Settings_ShowMainFormValues_AndApplyPutsTheEditedOnesBack()
         {
@@ -56,14 +50,14 @@ namespace SntpClient.Tests
                 Assert.Equal(8, form.sinhrPer);
                 Assert.Equal("time.test", form.remoteServer);
                 Assert.True(form.synhronizeOnStart);
-                Assert.Equal(Application.ExecutablePath, Registered(Ui.RunKey, "SNTP Client"));
+                Assert.Equal(Application.ExecutablePath, Ui.Registered(Ui.RunKey, "SNTP Client"));
 
                 OpenSettings(form, "12345", f =>
                 {
                     ((CheckBox)Ui.Find(f, "checkBox_AutoStart")).Checked = false;
                     Ui.Click(f, "button_ApplyAndSave");
                 });
-                Assert.Null(Registered(Ui.RunKey, "SNTP Client"));
+                Assert.Null(Ui.Registered(Ui.RunKey, "SNTP Client"));
             });
         }
 
@@ -104,7 +98,7 @@ namespace SntpClient.Tests
                     }
                 });
                 Assert.Equal(new[] { "Окно пароля", "Настройки", "Изменить пароль", "Ошибка", "Ошибка", "Внимание" }, titles);
-                Assert.Equal("new1", Registered(Ui.PasswordKey, "password"));
+                Assert.Equal("new1", Ui.Registered(Ui.PasswordKey, "password"));
                 Assert.Equal(new[] { "Окно пароля", "Ошибка" }, OpenSettings(form, "12345", f => { }));
                 Assert.Equal(new[] { "Окно пароля", "Настройки" }, OpenSettings(form, "new1", f => Ui.Click(f, "button_Cansel")));
             });

@@ -47,8 +47,8 @@ namespace SntpClient.Tests
         /// </summary>
         public static void Run(Action body)
         {
-            object password = Registry.LocalMachine.CreateSubKey(PasswordKey).GetValue("password");
-            object run = Registry.LocalMachine.CreateSubKey(RunKey).GetValue("SNTP Client");
+            object password = Registered(PasswordKey, "password");
+            object run = Registered(RunKey, "SNTP Client");
             Exception error = null;
             using (ManualResetEvent done = new ManualResetEvent(false))
             {
@@ -69,6 +69,11 @@ namespace SntpClient.Tests
             Put(PasswordKey, "password", password);
             Put(RunKey, "SNTP Client", run);
             if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        public static object Registered(string key, string name)
+        {
+            return Registry.LocalMachine.CreateSubKey(key).GetValue(name);
         }
 
         public static void Put(string key, string name, object value)
