@@ -211,7 +211,7 @@ namespace ProjectNameSpace
             }
             set
             {
-                if ((value != null) || (value != ""))
+                if ((value != null) && (value != ""))
                 {
                     // The client's host is updated only when the value actually changes.
                     if (_remoteServer != value)
@@ -291,7 +291,7 @@ namespace ProjectNameSpace
         public void SaveSettings()
         {
             string str = Application.StartupPath + "\\" + setFile;
-            using (FileStream stream = new FileStream(str, FileMode.OpenOrCreate, FileAccess.Write))
+            using (FileStream stream = new FileStream(str, FileMode.Create, FileAccess.Write))
             {
                 StreamWriter writer = new StreamWriter(stream);
 
@@ -334,10 +334,10 @@ namespace ProjectNameSpace
             // the form then starts minimized to the tray.
             const string runKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run\";
 
-            RegistryKey rk = Registry.LocalMachine.OpenSubKey(runKey, true);
+            RegistryKey rk = Registry.LocalMachine.OpenSubKey(runKey);
             if (rk == null)
             {
-                Registry.LocalMachine.CreateSubKey(runKey);
+                Registry.LocalMachine.CreateSubKey(runKey).Close();
                 rk = Registry.LocalMachine.OpenSubKey(runKey, true);
             }
             try
@@ -354,6 +354,7 @@ namespace ProjectNameSpace
             catch
             {
             }
+            rk.Close();
 
             // Runs last, so the server address from the file is already set.
             if (this.synhronizeOnStart)
@@ -376,9 +377,9 @@ namespace ProjectNameSpace
 
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Unless an exit was requested, closing a visible window only minimizes it. A window
-            // that is already minimized closes normally.
-            if (!this.closeMainForm)
+            // Unless an exit was requested or Windows is ending the session, closing a visible
+            // window only minimizes it. A window that is already minimized closes normally.
+            if (!this.closeMainForm && e.CloseReason != CloseReason.WindowsShutDown)
             {
                 if (base.WindowState != FormWindowState.Minimized)
                 {

@@ -336,7 +336,7 @@ namespace ProjectNameSpace
             // 
             // SettingsForm
             // 
-            this.AcceptButton = this.button_Cansel;
+            this.AcceptButton = this.button_ApplyAndSave;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(290, 362);

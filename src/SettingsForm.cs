@@ -28,7 +28,7 @@ namespace ProjectNameSpace
                 Microsoft.Win32.RegistryKey sk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(path, true);
                 if (sk == null)
                 {
-                    Microsoft.Win32.Registry.LocalMachine.CreateSubKey(path);
+                    Microsoft.Win32.Registry.LocalMachine.CreateSubKey(path).Close();
                     sk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(path, true);
                 }
                 try
@@ -44,6 +44,7 @@ namespace ProjectNameSpace
                         sk.SetValue("password", this._Password);
                     } 
                 }
+                sk.Close();
                 return this._Password;
             }
             set
@@ -53,10 +54,11 @@ namespace ProjectNameSpace
                 Microsoft.Win32.RegistryKey sk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(path, true);
                 if (sk == null)
                 {
-                    Microsoft.Win32.Registry.LocalMachine.CreateSubKey(path);
+                    Microsoft.Win32.Registry.LocalMachine.CreateSubKey(path).Close();
                     sk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(path, true);
                 }
                 sk.SetValue("password", this._Password);
+                sk.Close();
             }
         }
 
@@ -109,7 +111,7 @@ namespace ProjectNameSpace
             Microsoft.Win32.RegistryKey sk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(path, true);
             if (sk == null)
             {
-                Microsoft.Win32.Registry.LocalMachine.CreateSubKey(path);
+                Microsoft.Win32.Registry.LocalMachine.CreateSubKey(path).Close();
                 sk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(path, true);
             }
             try
@@ -117,6 +119,7 @@ namespace ProjectNameSpace
                 if (sk.GetValue(this.mainform.Text) != null) this.checkBox_AutoStart.Checked = true;
             }
             catch { }
+            sk.Close();
         }
 
         /// <summary>
@@ -212,7 +215,7 @@ namespace ProjectNameSpace
             Microsoft.Win32.RegistryKey sk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(path, true);
             if (sk == null)
             {
-                Microsoft.Win32.Registry.LocalMachine.CreateSubKey(path);
+                Microsoft.Win32.Registry.LocalMachine.CreateSubKey(path).Close();
                 sk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(path, true);
             }
             if (this.checkBox_AutoStart.Checked) sk.SetValue(this.mainform.Text, System.Windows.Forms.Application.ExecutablePath);
@@ -224,6 +227,7 @@ namespace ProjectNameSpace
                 }
                 catch { }
             }
+            sk.Close();
             this.Close();
         }
 

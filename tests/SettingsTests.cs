@@ -44,7 +44,11 @@ namespace SntpClient.Tests
                     Ui.Find(f, "textBox_RemoteServer").Text = "time.test";
                     ((CheckBox)Ui.Find(f, "checkBox_SynhronizeOnStart")).Checked = true;
                     ((CheckBox)Ui.Find(f, "checkBox_AutoStart")).Checked = true;
-                    Ui.Click(f, "button_ApplyAndSave");
+                    // Enter in a text field applies and saves.
+                    Control server = Ui.Find(f, "textBox_RemoteServer");
+                    server.Focus();
+                    Message enter = Message.Create(server.Handle, 0x100, (IntPtr)Keys.Enter, IntPtr.Zero);
+                    server.PreProcessMessage(ref enter);
                 });
                 Assert.Equal(new[] { "Окно пароля", "Настройки" }, titles);
                 Assert.Equal(8, form.sinhrPer);

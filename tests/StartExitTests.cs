@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ProjectNameSpace;
 using Xunit;
@@ -39,6 +40,11 @@ namespace SntpClient.Tests
             Ui.Run(() =>
             {
                 MainForm form = Ui.Start("");
+                // Windows ending the session must not be cancelled.
+                FormClosingEventArgs shutdown = new FormClosingEventArgs(CloseReason.WindowsShutDown, false);
+                typeof(Form).GetMethod("OnFormClosing", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { shutdown });
+                Assert.False(shutdown.Cancel);
+
                 form.Close();
                 Assert.True(Ui.WaitFor(() => !form.Visible));
                 Assert.False(form.IsDisposed);
