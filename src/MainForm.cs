@@ -290,8 +290,8 @@ namespace ProjectNameSpace
 
         public void SaveSettings()
         {
-            string str = Application.StartupPath + "\\" + setFile;
-            using (FileStream stream = new FileStream(str, FileMode.Create, FileAccess.Write))
+            string path = Application.StartupPath + "\\" + setFile;
+            using (FileStream stream = new FileStream(path, FileMode.Create, FileAccess.Write))
             {
                 StreamWriter writer = new StreamWriter(stream);
 
@@ -312,8 +312,8 @@ namespace ProjectNameSpace
 
         public void LoadSettings()
         {
-            string str = Application.StartupPath + "\\" + setFile;
-            using (FileStream stream = new FileStream(str, FileMode.OpenOrCreate, FileAccess.Read))
+            string path = Application.StartupPath + "\\" + setFile;
+            using (FileStream stream = new FileStream(path, FileMode.OpenOrCreate, FileAccess.Read))
             {
                 StreamReader reader = new StreamReader(stream);
 
@@ -371,7 +371,6 @@ namespace ProjectNameSpace
 
         private void MainForm_Load(object sender, EventArgs e)
         {
-            Form form = (Form)sender;
             this.LoadSettings();
         }
 
@@ -551,14 +550,12 @@ namespace ProjectNameSpace
 
         private void AddToLog(string message)
         {
-            RichTextBox richTextBox = this.richTextBox_Log;
             // Status messages can arrive from the SNTP client's thread. Invoke runs this method on
             // the UI thread and waits for it to finish. The form is asked, as under Mono the log
             // box may have no handle yet while the form loads.
             if (this.InvokeRequired)
             {
-                UpdateStatusWithMessage method = new UpdateStatusWithMessage(this.AddToLog);
-                base.Invoke(method, new object[] { message });
+                base.Invoke(new UpdateStatusWithMessage(this.AddToLog), message);
             }
             else
             {
@@ -582,13 +579,13 @@ namespace ProjectNameSpace
 
                 // The on-screen log is wiped once it passes 100 lines. The file log keeps every
                 // line.
-                if (richTextBox.Lines.Length > 100)
+                if (this.richTextBox_Log.Lines.Length > 100)
                 {
-                    richTextBox.Clear();
+                    this.richTextBox_Log.Clear();
                 }
-                richTextBox.SelectionStart = richTextBox_Log.Text.Length;
-                richTextBox.SelectedText = messageTime + message + Environment.NewLine;
-                richTextBox.ScrollToCaret();
+                this.richTextBox_Log.SelectionStart = this.richTextBox_Log.Text.Length;
+                this.richTextBox_Log.SelectedText = messageTime + message + Environment.NewLine;
+                this.richTextBox_Log.ScrollToCaret();
 
                 if (this.logToFile)
                 {
