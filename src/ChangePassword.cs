@@ -43,9 +43,9 @@ namespace ProjectNameSpace
         private System.Windows.Forms.Label label3;
 
         /// <summary>
-        /// Главная форма
+        /// Форма настроек
         /// </summary>
-        SettingsForm mainform;
+        SettingsForm settingsForm;
 
         /// <summary>
         /// Освобождение памяти
@@ -172,12 +172,12 @@ namespace ProjectNameSpace
         /// <summary>
         /// Конструктор
         /// </summary>
-        /// <param name="mainform">Главная форма</param>
-        public ChangePassword(SettingsForm mainform)
+        /// <param name="settingsForm">Форма настроек</param>
+        public ChangePassword(SettingsForm settingsForm)
         {
-            this.mainform = mainform;
+            this.settingsForm = settingsForm;
             InitializeComponent();
-            this.Icon = mainform.Icon;
+            this.Icon = settingsForm.Icon;
         }
 
         /// <summary>
@@ -188,11 +188,11 @@ namespace ProjectNameSpace
         private void ChangePassword_Load(object sender, EventArgs e)
         {
             //устанавливаем расположение формы
-            if (this.mainform.WindowState != FormWindowState.Minimized)
+            if (this.settingsForm.WindowState != FormWindowState.Minimized)
             {
-                System.Drawing.Point pt = this.mainform.Location;
-                pt.X = this.mainform.Location.X + 30;
-                pt.Y = this.mainform.Location.Y + 30;
+                System.Drawing.Point pt = this.settingsForm.Location;
+                pt.X = this.settingsForm.Location.X + 30;
+                pt.Y = this.settingsForm.Location.Y + 30;
                 this.Location = pt;
             }
         }
@@ -205,12 +205,12 @@ namespace ProjectNameSpace
         private void button_Accept_Click(object sender, EventArgs e)
         {
             //проверка введенного старого пароля
-            if (this.textBox_OldPassword.Text == this.mainform.password)
+            if (this.textBox_OldPassword.Text == this.settingsForm.password)
             {
                 string newPassword = this.textBox_NewPassword.Text;
                 if (this.textBox_ControlPassword.Text == newPassword)
                 {
-                    this.mainform.password = newPassword;
+                    this.settingsForm.password = newPassword;
                     MessageBox.Show("Пароль изменен успешно", "Внимание", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     this.Close();
                 }

@@ -16,7 +16,7 @@ namespace ProjectNameSpace
         private Label label1;
         private Button button_Accept;
 
-        private SettingsForm mainform;
+        private SettingsForm settingsForm;
         public bool acceptedPassword;
 
         private string _password;
@@ -100,11 +100,11 @@ namespace ProjectNameSpace
         {
             this.InitializeComponent();
         }
-        public PasswordForm(SettingsForm mainform)
+        public PasswordForm(SettingsForm settingsForm)
         {
-            this.mainform = mainform;
+            this.settingsForm = settingsForm;
             this.InitializeComponent();
-            this.Icon = mainform.Icon;
+            this.Icon = settingsForm.Icon;
         }
         #endregion Constructor - PasswordForm
 
@@ -122,9 +122,9 @@ namespace ProjectNameSpace
         {
             // The form opens 30 px right of and below the settings window. When that window is
             // minimized, the default position is kept.
-            if (mainform.WindowState!=FormWindowState.Minimized)
+            if (settingsForm.WindowState!=FormWindowState.Minimized)
             {
-                Point loc=this.mainform.Location;
+                Point loc=this.settingsForm.Location;
                 loc.X+=30;
                 loc.Y+=30;
                 this.Location=loc;
